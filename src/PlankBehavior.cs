@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no behavior of its own.
+/// </summary>
+public class PlankBehavior : MonoBehaviour {
+}
