@@ -1,15 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// All selection behavior lives in UIIcon; this class declares only empty Start and Update.
+/// All selection behavior, Start and Update included, lives in UIIcon.
 /// </summary>
 public class ChooseLength : UIIcon {
-
-	// Use this for initialization
-	void Start () {
-	}
-	
-	// Update is called once per frame
-	void Update () {
-	}
 }

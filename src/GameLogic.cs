@@ -18,6 +18,9 @@ public class GameLogic : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		gameState = POD_CLICK;
+		// Four bugs, one every 2 seconds; the last one lands before releaseGame weighs them.
+		maxbug = 4;
+		InvokeRepeating("ReleaseBug", 2, 2);
 
 	}
 	

@@ -24,13 +24,11 @@ public class JackBehavior : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Subtracting 360 maps a small positive tilt to about -360 and a small negative one to
-		// about -1, e.g. 5 degrees reads -355.
-		plankAngle = plank.localEulerAngles.z-360;
+		// The tilt as a signed angle, -180 to 180: 5 degrees one way reads 5, the other way -5.
+		plankAngle = Mathf.DeltaAngle(0, plank.localEulerAngles.z);
 		
 		// FALL (4) would stop all updates; the states set here never reach it.
 		if(state < 4){
-			// The extra range catches readings near -360, which mean a level plank.
 			if(plankAngle < 15 && plankAngle > -15 || plankAngle > -361 && plankAngle < -359) { //balance
 				anim = "jack_Idle_Balance";
 				state = ONBALANCE;
@@ -50,12 +48,12 @@ public class JackBehavior : MonoBehaviour {
 						anim = "jack_Tipping";
 						state = TIPPING;
 				}
+			}
 
-				if(prevState != state) {
-					//state change
-					animation.CrossFade(anim);
-					prevState = state;
-				}
+			if(prevState != state) {
+				//state change
+				animation.CrossFade(anim);
+				prevState = state;
 			}
 		}	
 		// Falling replays its clip every frame instead of crossfading once.
