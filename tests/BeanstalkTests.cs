@@ -57,8 +57,8 @@ public class BeanstalkTests : Play {
 		Do("wait 0.7");
 		Assert.InRange(Get(Root + "/model").transform.localScale.z, 0.6f, 1.9f);
 		Do("wait 3");
-		Assert.Equal(2f, Get(Root + "/model").transform.localScale.z, 3f);
-		Assert.Equal(1f, Get<Rigidbody>(Root).mass, 3f);
+		Assert.Equal(2f, Get(Root + "/model").transform.localScale.z, 0.01f);
+		Assert.Equal(1f, Get<Rigidbody>(Root).mass, 0.01f);
 		Near(new Vector3(0, 50, 0), Get<Rigidbody>(Root).centerOfMass);
 		Near(new Vector3(0, 50, 0), Get<BoxCollider>(Root).center);
 		Near(new Vector3(1, 1, 1), Get(Branch).transform.localScale);
@@ -74,15 +74,15 @@ public class BeanstalkTests : Play {
 		Do("point " + Branch, "click");
 		Assert.False(Get<JackClimb>("Jack_Animations").moveEnable);
 		Do("point long", "click", "point normal", "click", "wait 6");
-		Assert.Equal(2f, Get<Rigidbody>(Branch).mass, 3f);
+		Assert.Equal(2f, Get<Rigidbody>(Branch).mass, 0.01f);
 		Assert.Equal(1f, Get(Branch).transform.localScale.x);
-		Assert.Equal(2f, Get(Branch + "/model").transform.localScale.y, 3f);
+		Assert.Equal(2f, Get(Branch + "/model").transform.localScale.y, 0.01f);
 		Assert.Equal("Open", Get<Animation>(Branch + "/Pod").playing);
 		Assert.Equal("long_0", Get<Renderer>("longButton").material.mainTexture.name);
 		Assert.True(Get<JackClimb>("Jack_Animations").moveEnable);
 		// The icons are reset: a stray click changes nothing.
 		Do("point heavy", "click");
-		Assert.Equal(2f, Get<Rigidbody>(Branch).mass, 3f);
+		Assert.Equal(2f, Get<Rigidbody>(Branch).mass, 0.01f);
 	}
 
 	[Fact]
@@ -128,8 +128,8 @@ public class BeanstalkTests : Play {
 		Near(new Vector3(-60, 0, 0), Get("Jack_Animations").transform.position);
 		Assert.False(Get<Grow>(Root).ifGrown);
 		Assert.False(Get<Grow>(Branch).ifGrown);
-		Assert.Equal(0.5f, Get(Root + "/model").transform.localScale.z, 3f);
-		Assert.Equal(0.2f, Get(Branch + "/model").transform.localScale.y, 3f);
+		Assert.Equal(0.5f, Get(Root + "/model").transform.localScale.z, 0.01f);
+		Assert.Equal(0.2f, Get(Branch + "/model").transform.localScale.y, 0.01f);
 		Near(Vector3.zero, Get(Branch).transform.localScale);
 		Assert.False(Get<ParticleEmitter>(Branch + "/Glow/Sparkle").emit);
 		Assert.False(Get<Renderer>("ResetIcon").enabled);
@@ -149,8 +149,8 @@ public class BeanstalkTests : Play {
 		Do("point " + Branch, "wait 0.1", "click", "wait 1.5");
 		Assert.Equal("eating", Get<Animation>("Caterpillar_model").playing);
 		Do("wait 3");
-		Assert.Equal(0.2f, Get(Branch + "/model").transform.localScale.y, 3f);
-		Assert.Equal(0.001f, Get<Rigidbody>(Branch).mass, 3f);
+		Assert.Equal(0.2f, Get(Branch + "/model").transform.localScale.y, 0.01f);
+		Assert.Equal(0.001f, Get<Rigidbody>(Branch).mass, 0.01f);
 		Assert.Equal(1f, Get<Grow>(Branch).finalMass);
 		Assert.Equal(1f, Get(Branch).transform.localScale.x);
 		Assert.Equal("Close", Get<Animation>(Branch + "/Pod").playing);
