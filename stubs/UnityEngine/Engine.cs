@@ -245,7 +245,7 @@ namespace UnityEngine {
 		public const float deltaTime = 0.02f;
 	}
 
-	public enum KeyCode { None, Space, G, LeftControl }
+	public enum KeyCode { Space, G, LeftControl }
 
 	/// <summary>Set by the host; a pressed key or button counts for one frame.</summary>
 	public static class Input {

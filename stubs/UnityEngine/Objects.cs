@@ -178,7 +178,7 @@ namespace UnityEngine {
 		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 
-		public Quaternion localRotation {
+		internal Quaternion localRotation {
 			get { return localRotationField; }
 			set { localRotationField = value.Normalized(); }
 		}
