@@ -5,7 +5,7 @@ using System;
 using UnityEngine;
 
 public static class Scenes {
-	public static readonly Action[] All = { Title, () => Beanstalk(), () => Beanstalk(), () => Beanstalk(), Balance };
+	public static readonly Action[] All = { Title, Beanstalk, Beanstalk, Beanstalk, Balance };
 
 	static GameObject Obj(string name, GameObject parent, float x, float y, float z = 0) {
 		GameObject go = new GameObject(name);
