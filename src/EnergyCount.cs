@@ -31,10 +31,10 @@ public class EnergyCount : MonoBehaviour {
 			float posx = point.transform.position.x;
 			float mass = point.rigidbody.mass;
 			if (posx < 0){
-				energyRight += posx * mass;
+				energyLeft -= posx * mass;
 			}
 			else {
-				energyLeft -= posx * mass; 
+				energyRight += posx * mass; 
 			}
 		}
 		// factor scales torque to bar height: 100 gives a y scale of 5.

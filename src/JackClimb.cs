@@ -245,6 +245,8 @@ public class JackClimb : MonoBehaviour {
         				Grow.EnableBranchChange = true;
                 currentPath = 0;
                 isReverse = false;
+                isAttachMass = false;
+                Destroy(massPoint);
             } else {
                 ifFollowEndPoint = true;
                 StartCoroutine(EnableResetIcon());

@@ -10,6 +10,7 @@ public class TitleScreen : MonoBehaviour {
     private int[] sh;
         
     private int k;
+    private bool ifGameStarted;
 	
 	// Use this for initialization
 	void Start () {
@@ -24,7 +25,8 @@ public class TitleScreen : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if( Input.GetKeyDown (KeyCode.Space) ){
+		if( Input.GetKeyDown (KeyCode.Space) && !ifGameStarted ){
+			ifGameStarted = true;
 			StartCoroutine(StartGame());
 		}
 	}

@@ -48,8 +48,8 @@ public class BalanceTests : Play {
 	[Fact]
 	public void J14_BarsFollowTheTorqueFromABaseAtY15() {
 		Do("point WeightLeft", "click", "wait 0.1");
-		Assert.Equal(-3.75f, Get("BarLeft").transform.localScale.y, 0.01f);
-		Assert.Equal(-7.5f, Get("BarRight").transform.localScale.y, 0.01f);
+		Assert.Equal(7.5f, Get("BarLeft").transform.localScale.y, 0.01f);
+		Assert.Equal(3.75f, Get("BarRight").transform.localScale.y, 0.01f);
 		Assert.Equal(15f, Get<BoxCollider>("BarRight").bounds.min.y, 0.01f);
 		Do("key LeftControl", "wait 0.1");
 		Assert.False(Get<Renderer>("BarLeft").enabled);
