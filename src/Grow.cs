@@ -23,7 +23,7 @@ public class Grow : MonoBehaviour
 	
 	public float growTime;
 	public float initialMass=0.001f; //basic mass
-	public float finalMass=1; // this is weight of the vine
+	public float finalMass=DefaultFinalMass; // this is weight of the vine
 	
 	public bool ifBranch = true;
 	public bool ifCaterpillarExist;
@@ -217,7 +217,7 @@ public class Grow : MonoBehaviour
 		// default of 1.
 		transform.localScale = new Vector3(initScaleX, transform.localScale.y, transform.localScale.z);
 		Debug.Log(initScaleX + " " + model.transform.localScale);
-		finalMass = 1f;
+		finalMass = DefaultFinalMass;
 	}
 
 	public IEnumerator CaterpillarAnimation(){

@@ -27,8 +27,8 @@ public class JackBehavior : MonoBehaviour {
 		// The tilt as a signed angle, -180 to 180: 5 degrees one way reads 5, the other way -5.
 		plankAngle = Mathf.DeltaAngle(0, plank.localEulerAngles.z);
 		
-		// FALL (4) would stop all updates; the states set here never reach it.
-		if(state < 4){
+		// FALL would stop all updates; the states set here never reach it.
+		if(state < FALL){
 			if(plankAngle < 15 && plankAngle > -15 || plankAngle > -361 && plankAngle < -359) { //balance
 				anim = "jack_Idle_Balance";
 				state = ONBALANCE;

@@ -45,9 +45,9 @@ public class PodBehavior : MonoBehaviour {
 	
 	public void OnMouseEnter(){
 		// gameState is cached here, so clicks count only after the mouse entered while the state
-		// was 1.
+		// was POD_CLICK.
 		gameState = GameObject.FindGameObjectWithTag("Logic").GetComponent<GameLogic>().gameState;	
-		if(gameState == 1){
+		if(gameState == GameLogic.POD_CLICK){
 			myLight.enabled = true;
 			myLight.range = 20.0f;
 		}
@@ -59,7 +59,7 @@ public class PodBehavior : MonoBehaviour {
 	}
 	
 	public IEnumerator InputOnMouseDown(){
-		if(currentFlowers < MAX_FLOWER && gameState == 1){
+		if(currentFlowers < MAX_FLOWER && gameState == GameLogic.POD_CLICK){
 			
 			currentFlowers ++;
 			StartCoroutine(can.WaterTheBulb());
@@ -89,15 +89,15 @@ public class PodBehavior : MonoBehaviour {
 		if(weight.GetComponent<WeightBehavior>().hasBug && myState == NOTHING){
 			myState = HASBUG;
 			// Setting the count to the maximum stops any further watering of this pod.
-			currentFlowers = 3;
+			currentFlowers = MAX_FLOWER;
 			gameObject.animation.Play("Open");
 		}
 	}
 	
 	void FlowerUpdate(float state){
 		print("Flower update recieved");
-		// Only a state of exactly 1 adds mass, 0.5 per call.
-		if(state == 1f){
+		// Only ONPLANK adds mass, 0.5 per call.
+		if(state == FlowerBehavior.ONPLANK){
 			weight.GetComponent<WeightBehavior>().AddMass();	
 		}
 	}
