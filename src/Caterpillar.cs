@@ -13,7 +13,7 @@ public class Caterpillar : MonoBehaviour {
 	void Update () {
 		if (Camera.main != null) {
 			// Follows the mouse in x and y but keeps its own depth.
-			mouse_pos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			mouse_pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			transform.position = new Vector3(mouse_pos.x, mouse_pos.y, this.transform.position.z);
 		}
 	}

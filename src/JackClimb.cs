@@ -207,7 +207,6 @@ public class JackClimb : MonoBehaviour {
 
     public void MoveUpdate(float rate) {
         Vector3 targetPos;
-        Transform branch;
 
         // The target for each index must match the one DoMove used, since the duration was
         // computed for that distance.
@@ -215,18 +214,14 @@ public class JackClimb : MonoBehaviour {
             if (currentPath == path.Count - 1) {
                 if (path[currentPath].GetComponent<Grow>().ifGrown) {
                     targetPos = path[currentPath].transform.FindChild("model").FindChild("CrawlStartPoint").position;
-                    branch = path[currentPath].transform.FindChild("model").FindChild("CrawlStartPoint");
                 } else {
                     targetPos = path[currentPath].transform.position;
-                    branch = path[currentPath].transform;
                 }
             } else {
                 targetPos = path[currentPath + 1].transform.position;
-                branch = path[currentPath + 1].transform;
             }
         } else {
             targetPos = path[path.Count-1-currentPath].transform.position;
-            branch = path[path.Count-1-currentPath].transform;
         }
 
         float zPos = transform.position.z;
