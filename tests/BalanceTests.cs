@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The balance scene: jobs J11 to J17, then the rules they rest on.</summary>
+/// <summary>The balance scene: what the player does there, then the rules it rests on.</summary>
 public class BalanceTests : Play {
 	public BalanceTests() { Host.Start(4); }
 
@@ -11,7 +11,7 @@ public class BalanceTests : Play {
 	}
 
 	[Fact]
-	public void J11_APodClickGrowsAFlowerThatWeighsOnItsWeight() {
+	public void APodClickGrowsAFlowerThatWeighsOnItsWeight() {
 		Do("point PodLeft", "wait 0.1");
 		Assert.True(Get<Light>("PodLeft/Light").enabled);
 		Do("click");
@@ -23,7 +23,7 @@ public class BalanceTests : Play {
 	}
 
 	[Fact]
-	public void J12_BugsFallOnBothSidesAndWeighTheirWeights() {
+	public void BugsFallOnBothSidesAndWeighTheirWeights() {
 		Do("wait 10.5");
 		GameObject[] bugs = GameObject.FindGameObjectsWithTag("Bug");
 		Assert.Equal(new[] { "bug_0", "bug_1", "bug_2", "bug_3" }, bugs.Select(b => b.name).ToArray());
@@ -37,7 +37,7 @@ public class BalanceTests : Play {
 	}
 
 	[Fact]
-	public void J13_ClicksAddAndTakeMass() {
+	public void ClicksAddAndTakeMass() {
 		Do("point WeightLeft", "click", "wait 0.1");
 		Assert.Equal(2f, Get<Rigidbody>("Plank/WeightLeft").mass);
 		Assert.Equal("2", Get<TextMesh>("Plank/WeightLeft/MassText").text);
@@ -46,7 +46,7 @@ public class BalanceTests : Play {
 	}
 
 	[Fact]
-	public void J14_BarsFollowTheTorqueFromABaseAtY15() {
+	public void BarsFollowTheTorqueFromABaseAtY15() {
 		Do("point WeightLeft", "click", "wait 0.1");
 		Assert.Equal(7.5f, Get("BarLeft").transform.localScale.y, 0.01f);
 		Assert.Equal(3.75f, Get("BarRight").transform.localScale.y, 0.01f);
@@ -58,7 +58,7 @@ public class BalanceTests : Play {
 	}
 
 	[Fact]
-	public void J15_JackFollowsThePlankAngle() {
+	public void JackFollowsThePlankAngle() {
 		Do("turn Plank 20", "wait 0.1");
 		Assert.Equal("jack_Tipping2", Get<Animation>("Jack").playing);
 		Do("turn Plank -30", "wait 0.1");
@@ -68,7 +68,7 @@ public class BalanceTests : Play {
 	}
 
 	[Fact]
-	public void J16_TheBackgroundScrollsDownAndLoops() {
+	public void TheBackgroundScrollsDownAndLoops() {
 		Do("wait 1");
 		Assert.Equal(50f, Get("Background").transform.position.y, 1f);
 		Do("wait 3.2");
@@ -76,7 +76,7 @@ public class BalanceTests : Play {
 	}
 
 	[Fact]
-	public void J17_ScissorsShowBelowYZeroAndTheCanAbove() {
+	public void ScissorsShowBelowYZeroAndTheCanAbove() {
 		Do("wait 0.1", "point ScissorsArea", "wait 0.1");
 		Assert.False(Get<Renderer>("WaterCan/watercan").enabled);
 		Assert.False(Get<Renderer>("WaterCan/watercan/watercan").enabled);

@@ -1,10 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The title and the beanstalk scenes: jobs J1 to J10, then the rules they rest on.</summary>
+/// <summary>The title and the beanstalk scenes: what the player does there, then the rules it rests on.</summary>
 public class BeanstalkTests : Play {
 	[Fact]
-	public void J1_SpaceOnTheTitlePlaysAndLoadsTheFirstScene() {
+	public void SpaceOnTheTitlePlaysAndLoadsTheFirstScene() {
 		Host.Start(0);
 		Do("key Space", "wait 1");
 		Assert.Equal("CameraIntro", Get<Animation>("Main Camera").playing);
@@ -18,7 +18,7 @@ public class BeanstalkTests : Play {
 	}
 
 	[Fact]
-	public void J2_OpeningFadesInAndJackWavesButMayNotClimb() {
+	public void OpeningFadesInAndJackWavesButMayNotClimb() {
 		Host.Start(1);
 		Do("wait 0.02");
 		Assert.False(Get<Camera>("Main Camera").enabled);
@@ -35,7 +35,7 @@ public class BeanstalkTests : Play {
 	}
 
 	[Fact]
-	public void J3_TheCanFollowsTheMouseAndPours() {
+	public void TheCanFollowsTheMouseAndPours() {
 		Host.Start(1);
 		Do("wait 2.5", "point " + Root, "wait 0.1");
 		Near(new Vector3(0, 5, -20), Get("Water Can").transform.position);
@@ -50,7 +50,7 @@ public class BeanstalkTests : Play {
 	}
 
 	[Fact]
-	public void J4_TheTrunkGrowsAndReadiesTheBranches() {
+	public void TheTrunkGrowsAndReadiesTheBranches() {
 		Host.Start(1);
 		Do("wait 2.5", "point " + Root, "click", "wait 0.9");
 		Assert.Equal(0.5f, Get(Root + "/model").transform.localScale.z);
@@ -69,7 +69,7 @@ public class BeanstalkTests : Play {
 	}
 
 	[Fact]
-	public void J5_ChosenLengthAndWeightShapeTheBranch() {
+	public void ChosenLengthAndWeightShapeTheBranch() {
 		GrowTrunk();
 		Do("point " + Branch, "click");
 		Assert.False(Get<JackClimb>("Jack_Animations").moveEnable);
@@ -86,7 +86,7 @@ public class BeanstalkTests : Play {
 	}
 
 	[Fact]
-	public void J6_JackClimbsToTheGrownTipAndFollowsIt() {
+	public void JackClimbsToTheGrownTipAndFollowsIt() {
 		GrowTrunk();
 		GrowBranch("medium", "light");
 		Do("key Space", "wait 5");
@@ -96,7 +96,7 @@ public class BeanstalkTests : Play {
 	}
 
 	[Fact]
-	public void J7_LongBranchesWinEachLevelThenTheNextSceneLoads() {
+	public void LongBranchesWinEachLevelThenTheNextSceneLoads() {
 		GrowTrunk();
 		GrowBranch("long", "normal");
 		Do("key Space", "wait 20");
@@ -117,7 +117,7 @@ public class BeanstalkTests : Play {
 	}
 
 	[Fact]
-	public void J8_AShortBranchFailsAndTheResetIconRestoresTheLevel() {
+	public void AShortBranchFailsAndTheResetIconRestoresTheLevel() {
 		GrowTrunk();
 		GrowBranch("short", "light");
 		Do("key Space", "wait 5");
@@ -137,7 +137,7 @@ public class BeanstalkTests : Play {
 	}
 
 	[Fact]
-	public void J9_TheCaterpillarEatsAGrownBranchAfterScene2() {
+	public void TheCaterpillarEatsAGrownBranchAfterScene2() {
 		GrowTrunk(3);
 		GrowBranch("long", "heavy");
 		Do("point " + Branch, "wait 0.1");
@@ -161,7 +161,7 @@ public class BeanstalkTests : Play {
 	}
 
 	[Fact]
-	public void J10_PouringOverAPodForASecondGrowsIt() {
+	public void PouringOverAPodForASecondGrowsIt() {
 		GrowTrunk();
 		Do("point " + Branch, "click", "wait 1.1");
 		Assert.Null(Get<Animation>(Branch + "/Pod").playing);
