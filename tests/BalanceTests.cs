@@ -77,7 +77,7 @@ public class BalanceTests : Play {
 
 	[Fact]
 	public void ScissorsShowBelowYZeroAndTheCanAbove() {
-		Do("wait 0.1", "point ScissorsArea", "wait 0.1");
+		Do("point PodRight", "wait 0.1", "point ScissorsArea", "wait 0.1");
 		Assert.False(Get<Renderer>("WaterCan/watercan").enabled);
 		Assert.False(Get<Renderer>("WaterCan/watercan/watercan").enabled);
 		Assert.True(Get<Renderer>("WaterCan/scissors").enabled);
