@@ -21,6 +21,7 @@ public abstract class Play {
 		UIIcon.Category = null;
 		UIIcon.resetAll = false;
 		UIIcon.ifFinishChosen = false;
+		Input.mousePosition = Vector3.zero;
 	}
 
 	protected static void Do(params string[] commands) {
